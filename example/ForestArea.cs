@@ -122,6 +122,7 @@ public static class ForestArea
         Circle(rock, 1.5f, true);
         Circle(rock, 0.5f, false);
         rockEnemy.Damager = Make("Damager", 0, 0, "EnemyProjectile", rock);
+        rockEnemy.Damager.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
         rockEnemy.Damager.AddComponent<DamagerScript>().Power = 2;
         Circle(rockEnemy.Damager, 1, true);
 

@@ -50,10 +50,8 @@ namespace UnityEngine
         public Vector3 eulerAngles;
         public static Quaternion identity => default;
 
-        public static Quaternion Euler(float x, float y, float z)
-        {
-            return new Quaternion { eulerAngles = new Vector3((x % 360 + 360) % 360, (y % 360 + 360) % 360, (z % 360 + 360) % 360) };
-        }
+        public static Quaternion Euler(float x, float y, float z) => new Quaternion { eulerAngles = new Vector3(Wrap(x), Wrap(y), Wrap(z)) };
+        static float Wrap(float degrees) => (degrees % 360 + 360) % 360;
 
         public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
     }
