@@ -81,9 +81,9 @@ namespace UnityEngine
             if (!started)
             {
                 started = true;
-                gameObject.Call(this, "Start", null);
+                GameObject.Call(this, "Start", null);
             }
-            gameObject.Call(this, "Update", null);
+            GameObject.Call(this, "Update", null);
         }
     }
 
@@ -129,7 +129,7 @@ namespace UnityEngine
                 Call(script, method, arg);
         }
 
-        internal void Call(MonoBehaviour script, string method, object arg)
+        internal static void Call(MonoBehaviour script, string method, object arg)
         {
             MethodInfo m = script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             try
@@ -174,10 +174,10 @@ namespace UnityEngine
         }
     }
 
-    public class Collider2D : Behaviour
+    public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
-        internal virtual Vector2 Half => new Vector2(0, 0);
+        internal abstract Vector2 Half { get; }
 
         internal bool Overlaps(Collider2D other)
         {
