@@ -47,6 +47,12 @@ public class BeehaviourGetit : MonoBehaviour
             angle = -70;
         }
 
+        // The needle flies along its local -x, so it is turned half round for a player on the right.
+        if (Player.transform.position.x > obj.transform.position.x)
+        {
+            angle += 180;
+        }
+
         obj.transform.rotation = Quaternion.Euler(0,0, angle);
         obj.GetComponent<DamagerScript>().Power = GetComponent<EnemyScript>().Strength;
     }

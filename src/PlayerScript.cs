@@ -168,7 +168,7 @@ public class PlayerScript : MonoBehaviour
     {
         // BeenHit gives one second without further damage, checked on both collisions and
         // triggers.
-        if (BeenHit <= 0 && collision.transform.CompareTag("EnemyProjectile"))
+        if (!dead && BeenHit <= 0 && collision.transform.CompareTag("EnemyProjectile"))
         {
             TakeDamage(collision.transform.GetComponent<DamagerScript>().Power);
             BeenHit = 1f;
@@ -201,7 +201,7 @@ public class PlayerScript : MonoBehaviour
         {
             collision.GetComponent<LoadUnload>().Entered();
         }
-        else if(BeenHit <= 0 && collision.transform.CompareTag("EnemyProjectile"))
+        else if(!dead && BeenHit <= 0 && collision.transform.CompareTag("EnemyProjectile"))
         {
             TakeDamage(collision.GetComponent<DamagerScript>().Power);
             BeenHit = 1f;

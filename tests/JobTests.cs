@@ -182,6 +182,11 @@ public class JobTests : SceneTest
         Assert.Equal(x - 1, needle.transform.position.x, 3);
         Play.Line("60 Horizontal=-1");
         Assert.Equal("Bee_Idle", State("Bee"));
+        ForestArea.Player.transform.position = new Vector3(12, 0, 0);
+        Play.Line("40");
+        x = Find("Needle").transform.position.x;
+        Play.Line("6");
+        Assert.Equal(x + 1, Find("Needle").transform.position.x, 3);
     }
 
     [Fact]
