@@ -6,7 +6,7 @@ public class Projectile : MonoBehaviour
     Vector2 direction;
     float timeElapsed;
     public float speed;
-    float ttl;
+    float colliderDelay;
     int Power;
     public GameObject sprite;
     void Start()
@@ -19,10 +19,10 @@ public class Projectile : MonoBehaviour
     {
         transform.Translate(direction * Time.deltaTime * speed);
         timeElapsed += Time.deltaTime;
-        // The collider enables after ttl, and the projectile is destroyed 0.7 seconds later.
-        if (timeElapsed > 0.7 + ttl)
+        // The collider enables after colliderDelay, and the projectile is destroyed 0.7 seconds later.
+        if (timeElapsed > 0.7 + colliderDelay)
             Destroy(gameObject);
-        if(timeElapsed > ttl)
+        if(timeElapsed > colliderDelay)
             GetComponent<CircleCollider2D>().enabled = true;
     }
 
@@ -31,11 +31,11 @@ public class Projectile : MonoBehaviour
         Power = power;
         direction = new Vector2(x, y);
         // Collider delay depends on direction: 0.04 up, 0.1 down, 0.06 sideways.
-        ttl = 0.06f;
+        colliderDelay = 0.06f;
         if (y < 0)
-            ttl = 0.1f;
+            colliderDelay = 0.1f;
         else if (y > 0)
-            ttl = 0.04f;
+            colliderDelay = 0.04f;
         print(Vector2.Angle(new Vector2(0, 0), direction));
         // Exact zero checks work because the player passes only 0, ±1 or ±0.7071; right is 180,
         // left 0.
